@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Held by MainController's persistData field; nothing reads it yet.
+/// </summary>
+public class PersistData : MonoBehaviour
+{
+}
