@@ -30,6 +30,7 @@ public class SetUpMaterial : MonoBehaviour
 
     private void OnEnable()
     {
+        StartCoroutine(StartNew());
     }
 
     IEnumerator StartNew()

@@ -286,6 +286,27 @@ public class JobTests
     }
 
     [Fact]
+    public void ThemeRecoloursAndSwapsMaterialsAndIsRestored()
+    {
+        Run("wait 0.3");
+        Assert.Equal("LightText", Get<Text>("PostCostText").material.name);
+        Run("call ModeSystem SetSiteColor Dark");
+        Assert.Equal(new Color(0.1f, 0.1f, 0.1f), Get<Camera>("Main Camera").backgroundColor);
+        Assert.All(Scene.PanelNames, panel => Assert.Equal(new Color(0.2f, 0.2f, 0.2f), Get<Image>(panel).color));
+        Run("wait 0.3");
+        Assert.Equal("DarkText", Get<Text>("BalanceText").material.name);
+        Assert.Equal("DarkText", Get<Image>("Menu").material.name);
+        Assert.Equal("DarkImage", Get<Image>("AnalyticsPanel").material.name);
+        Restart();
+        Run("wait 0.02");
+        Assert.Equal(new Color(0.1f, 0.1f, 0.1f), Get<Camera>("Main Camera").backgroundColor);
+        Run("call ModeSystem SetNewColor", "wait 0.3");
+        Assert.Equal("Light", PlayerPrefs.GetString("Mode"));
+        Assert.Equal(new Color(1, 1, 1), Get<Image>("FansPanel").color);
+        Assert.Equal("LightImage", Get<Image>("AnalyticsPanel").material.name);
+    }
+
+    [Fact]
     public void ButtonAndPopupPlayTheirSounds()
     {
         Run("call SoundBtn Play");
