@@ -22,10 +22,9 @@ public class LikeDatas : MonoBehaviour
 
     void Start()
     {
-        // The saved string must already exist and parse as a number; an absent key gives an empty
-        // string and Parse throws.
-        fansCount =double.Parse(PlayerPrefs.GetString("fansCount_" + postNum.ToString()));
-        followersCount =double.Parse(PlayerPrefs.GetString("followersCount_" + postNum.ToString()));
+        // An absent key, on a first start or after a reset, keeps the field's default count.
+        fansCount =double.Parse(PlayerPrefs.GetString("fansCount_" + postNum.ToString(), fansCount.ToString()));
+        followersCount =double.Parse(PlayerPrefs.GetString("followersCount_" + postNum.ToString(), followersCount.ToString()));
 
 
         fansCountText.text = MoneyFormatOther.Default(fansCount);

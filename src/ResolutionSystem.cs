@@ -102,6 +102,6 @@ public class ResolutionSystem : MonoBehaviour
 
         }
 
-        Screen.SetResolution(PlayerPrefs.GetInt("ResX", (int)resolutions[PlayerPrefs.GetInt("Res")].y), PlayerPrefs.GetInt("ResY", (int)resolutions[PlayerPrefs.GetInt("Res")].y), screenMode);
+        Screen.SetResolution(PlayerPrefs.GetInt("ResX", (int)resolutions[PlayerPrefs.GetInt("Res")].x), PlayerPrefs.GetInt("ResY", (int)resolutions[PlayerPrefs.GetInt("Res")].y), screenMode);
     }
 }

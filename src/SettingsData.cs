@@ -18,9 +18,9 @@ public class SettingsData : MonoBehaviour
     private bool openSettings;
     void Start()
     {
-        // Requires these keys to hold numbers already; otherwise Parse throws.
-        fansCount = double.Parse(PlayerPrefs.GetString("fansCount"));
-        followersCount = double.Parse(PlayerPrefs.GetString("followersCount"));
+        // An absent key, on a first start or after a reset, keeps the field's default count.
+        fansCount = double.Parse(PlayerPrefs.GetString("fansCount", fansCount.ToString()));
+        followersCount = double.Parse(PlayerPrefs.GetString("followersCount", followersCount.ToString()));
 
 
         fansCountText.text = MoneyFormatOther.Default(fansCount);

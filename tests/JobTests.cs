@@ -216,10 +216,7 @@ public class JobTests
     [Fact]
     public void FansAndFollowersGrowWithPublishedPostsAndCarryOn()
     {
-        PlayerPrefs.SetString("fansCount_0", "150");
-        PlayerPrefs.SetString("followersCount_0", "40");
         PlayerPrefs.SetString("fansCount", "999.5");
-        PlayerPrefs.SetString("followersCount", "300");
         Published(1);
         Run("wait 12");
         Assert.Equal("151", TextOf("Post0Fans"));
@@ -229,6 +226,20 @@ public class JobTests
         Run("wait 0.02");
         Assert.Equal("151", TextOf("Post0Fans"));
         Assert.Equal("41", TextOf("Post0Followers"));
+    }
+
+    [Fact]
+    public void FirstStartShowsTheDefaultCountsWithoutAnError()
+    {
+        var errors = new StringWriter();
+        System.Console.SetError(errors);
+        Published(1);
+        System.Console.SetError(new StreamWriter(System.Console.OpenStandardError()) { AutoFlush = true });
+        Assert.Equal("", errors.ToString());
+        Assert.Equal("150", TextOf("Post0Fans"));
+        Assert.Equal("40", TextOf("Post0Followers"));
+        Assert.Equal("1.2K", TextOf("TotalFans"));
+        Assert.Equal("300", TextOf("TotalFollowers"));
     }
 
     [Fact]
@@ -283,6 +294,9 @@ public class JobTests
         Assert.Equal("false", PlayerPrefs.GetString("ResMode"));
         Run("call Resolution ApplyResolution");
         Assert.Equal((1280, 720, FullScreenMode.Windowed), (Screen.width, Screen.height, Screen.fullScreenMode));
+        Run("slide ResolutionSlider 1", "key R", "call Resolution ApplyResolution");
+        Assert.False(PlayerPrefs.HasKey("Res"));
+        Assert.Equal((1280, 720), (Screen.width, Screen.height));
     }
 
     [Fact]
