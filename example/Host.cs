@@ -86,7 +86,7 @@ public static class Host
                     return "unknown command: " + line + "\n";
             }
         }
-        catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is MissingMethodException)
+        catch (Exception e)
         {
             return e.Message + "\n";
         }

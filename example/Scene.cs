@@ -63,7 +63,7 @@ public static class Scene
     {
         Player.Begin();
         Mixer = Asset<AudioMixer>("MasterMixer");
-        var camera = Add<Camera>("Main Camera");
+        var camera = Add<Camera>("MainCamera");
         var canvas = Make("Canvas");
 
         // Menu panels and their labels

@@ -305,7 +305,7 @@ public class JobTests
         Run("wait 0.3");
         Assert.Equal("LightText", Get<Text>("PostCostText").material.name);
         Run("call ModeSystem SetSiteColor Dark");
-        Assert.Equal(new Color(0.1f, 0.1f, 0.1f), Get<Camera>("Main Camera").backgroundColor);
+        Assert.Equal(new Color(0.1f, 0.1f, 0.1f), Get<Camera>("MainCamera").backgroundColor);
         Assert.All(Scene.PanelNames, panel => Assert.Equal(new Color(0.2f, 0.2f, 0.2f), Get<Image>(panel).color));
         Run("wait 0.3");
         Assert.Equal("DarkText", Get<Text>("BalanceText").material.name);
@@ -313,7 +313,7 @@ public class JobTests
         Assert.Equal("DarkImage", Get<Image>("AnalyticsPanel").material.name);
         Restart();
         Run("wait 0.02");
-        Assert.Equal(new Color(0.1f, 0.1f, 0.1f), Get<Camera>("Main Camera").backgroundColor);
+        Assert.Equal(new Color(0.1f, 0.1f, 0.1f), Get<Camera>("MainCamera").backgroundColor);
         Run("call ModeSystem SetNewColor", "wait 0.3");
         Assert.Equal("Light", PlayerPrefs.GetString("Mode"));
         Assert.Equal(new Color(1, 1, 1), Get<Image>("FansPanel").color);
