@@ -295,7 +295,7 @@ namespace UnityEngine
         public static void DeleteAll() => Prefs.Clear();
     }
 
-    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
+    public enum FullScreenMode { FullScreenWindow, Windowed }
 
     public static class Screen
     {
