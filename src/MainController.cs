@@ -169,12 +169,16 @@ public class MainController : MonoBehaviour
     //Command to get new post and adding this post to post feed
     public void GetNewPost()
     {
+        // Once every post is bought there is no next post, so nothing happens.
+        if (PlayerPrefs.GetInt("PostedCount") >= posts.Count)
+        {
+            return;
+        }
+
         print(PlayerPrefs.GetInt("PostedCount"));
         print(GameHandler.instance.CurrentBalance);
         print(posts[PlayerPrefs.GetInt("PostedCount")].postCost);
 
-        // Reads posts[PostedCount] before any bounds check, so this must only be called while
-        // posts remain.
         if (GameHandler.instance.CurrentBalance>=posts[PlayerPrefs.GetInt("PostedCount")].postCost)
         {
             // Balance is deducted before the post is shown; if the balance is short, nothing

@@ -27,16 +27,16 @@ public class ResolutionSystem : MonoBehaviour
             {
                 resolutions.Remove(resolutions[i]);
                 i--;
-
+                continue;
             }
             print(resolutions[i].x + "///" + Display.main.systemWidth);
         }
         // The slider range covers only the remaining resolutions.
         sliderValue.maxValue = resolutions.Count - 1;
 
-        if (!PlayerPrefs.HasKey("Res"))
+        if (!PlayerPrefs.HasKey("Res") || PlayerPrefs.GetInt("Res") >= resolutions.Count)
         {
-            // First launch picks the last entry as the default.
+            // First launch, or a saved entry this display no longer offers, picks the last entry.
             PlayerPrefs.SetInt("Res", resolutions.Count - 1);
             PlayerPrefs.SetInt("ResX", (int)resolutions[PlayerPrefs.GetInt("Res")].x);
             PlayerPrefs.SetInt("ResY", (int)resolutions[PlayerPrefs.GetInt("Res")].y);
@@ -46,8 +46,6 @@ public class ResolutionSystem : MonoBehaviour
         }
         else
         {
-            // A saved "Res" beyond the filtered list throws here, for example after moving to a
-            // smaller display.
             PlayerPrefs.SetInt("ResX", (int)resolutions[PlayerPrefs.GetInt("Res")].x);
             PlayerPrefs.SetInt("ResY", (int)resolutions[PlayerPrefs.GetInt("Res")].y);
 

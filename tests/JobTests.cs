@@ -38,6 +38,16 @@ public class JobTests
     static bool Active(string name) => Host.Find(name).activeInHierarchy;
     static bool Playing(string name) => Get<AudioSource>(name).isPlaying;
 
+    // What the game reports as errors while the lines run.
+    static string Errors(params string[] lines)
+    {
+        var errors = new StringWriter();
+        System.Console.SetError(errors);
+        Run(lines);
+        System.Console.SetError(new StreamWriter(System.Console.OpenStandardError()) { AutoFlush = true });
+        return errors.ToString();
+    }
+
     // Published posts show from the first frame on, as after buying them earlier.
     static void Published(int count)
     {
@@ -114,6 +124,11 @@ public class JobTests
         Run("wait 0.02");
         Assert.True(Active("Post0") && Active("Post1") && !Active("Post2"));
         Assert.Equal("$ 2.50  Thousand", TextOf("PostCostText"));
+        GameHandler.instance.SetBalance(2600);
+        Assert.Equal("", Errors("call MainController GetNewPost", "call MainController GetNewPost"));
+        Assert.True(Active("Post2"));
+        Assert.Equal(3, PlayerPrefs.GetInt("PostedCount"));
+        Assert.Equal(100, GameHandler.instance.CurrentBalance);
     }
 
     [Fact]
@@ -231,11 +246,8 @@ public class JobTests
     [Fact]
     public void FirstStartShowsTheDefaultCountsWithoutAnError()
     {
-        var errors = new StringWriter();
-        System.Console.SetError(errors);
-        Published(1);
-        System.Console.SetError(new StreamWriter(System.Console.OpenStandardError()) { AutoFlush = true });
-        Assert.Equal("", errors.ToString());
+        PlayerPrefs.SetInt("PostedCount", 1);
+        Assert.Equal("", Errors("wait 0.02"));
         Assert.Equal("150", TextOf("Post0Fans"));
         Assert.Equal("40", TextOf("Post0Followers"));
         Assert.Equal("1.2K", TextOf("TotalFans"));
@@ -297,6 +309,14 @@ public class JobTests
         Run("slide ResolutionSlider 1", "key R", "call Resolution ApplyResolution");
         Assert.False(PlayerPrefs.HasKey("Res"));
         Assert.Equal((1280, 720), (Screen.width, Screen.height));
+        // A wide first entry, and an entry saved on a wider display, leave the display's last one.
+        Restart();
+        var field = typeof(ResolutionSystem).GetField("resolutions", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        ((System.Collections.Generic.List<Vector2>)field.GetValue(Get<ResolutionSystem>("Resolution"))).Insert(0, new Vector2(3840, 2160));
+        PlayerPrefs.SetInt("Res", 2);
+        Run("wait 0.02");
+        Assert.Equal((1f, 1f), (Get<Slider>("ResolutionSlider").maxValue, Get<Slider>("ResolutionSlider").value));
+        Assert.Equal(1920, PlayerPrefs.GetInt("ResX"));
     }
 
     [Fact]
