@@ -13,7 +13,7 @@ public class MusicController : MonoBehaviour
     private AudioSource musicSource;
     [SerializeField]
     private Slider musicSlider;
-    string sfxVolumeParam = "MusicVolume";
+    string musicVolumeParam = "MusicVolume";
     private void Awake()
     {
 
@@ -35,7 +35,7 @@ public class MusicController : MonoBehaviour
         musicSource.clip = musicClips[Random.Range(0, musicClips.Length)];
         musicSource.Play();
         musicSlider.value = PlayerPrefs.GetFloat("Music");
-        masterMixer.SetFloat(sfxVolumeParam, PlayerPrefs.GetFloat("Music"));
+        masterMixer.SetFloat(musicVolumeParam, PlayerPrefs.GetFloat("Music"));
     }
 
     void FixedUpdate()
@@ -77,7 +77,7 @@ public class MusicController : MonoBehaviour
     /// </summary>
     public void musicVolumeChange(Slider vloume)
     {
-        masterMixer.SetFloat(sfxVolumeParam, vloume.value);
+        masterMixer.SetFloat(musicVolumeParam, vloume.value);
         PlayerPrefs.SetFloat("Music", vloume.value);
     }
 
