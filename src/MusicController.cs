@@ -75,10 +75,10 @@ public class MusicController : MonoBehaviour
     /// <summary>
     /// Slider value goes to the mixer parameter unconverted and is saved for the next session.
     /// </summary>
-    public void musicVolumeChange(Slider vloume)
+    public void musicVolumeChange(Slider volume)
     {
-        masterMixer.SetFloat(musicVolumeParam, vloume.value);
-        PlayerPrefs.SetFloat("Music", vloume.value);
+        masterMixer.SetFloat(musicVolumeParam, volume.value);
+        PlayerPrefs.SetFloat("Music", volume.value);
     }
 
 }

@@ -45,9 +45,9 @@ public class SFXController : MonoBehaviour
         catch { }
     }
 
-    public void sfxVolumeChange(Slider vloume)
+    public void sfxVolumeChange(Slider volume)
     {
-        masterMixer.SetFloat(sfxVolumeParam, vloume.value);
-        PlayerPrefs.SetFloat("Sfx", vloume.value);
+        masterMixer.SetFloat(sfxVolumeParam, volume.value);
+        PlayerPrefs.SetFloat("Sfx", volume.value);
     }
 }
