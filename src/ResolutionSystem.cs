@@ -63,8 +63,6 @@ public class ResolutionSystem : MonoBehaviour
     public void ChangedValue()
     {
         resolutionText.text =  resolutions[(int)sliderValue.value].x.ToString() + 'x' + resolutions[(int)sliderValue.value].y.ToString();
-        int Xres = (int)resolutions[(int)sliderValue.value].x;
-        int Yres = (int)resolutions[(int)sliderValue.value].y;
 
         PlayerPrefs.SetInt("Res", (int)sliderValue.value);
         PlayerPrefs.SetInt("ResX", (int)resolutions[PlayerPrefs.GetInt("Res")].x);
