@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job of ../shared/JOBS.md, through the example's scene and its commands.
+/// One test for each job the game offers, through the example's scene and its commands.
 /// </summary>
 public class JobTests
 {
