@@ -38,12 +38,12 @@ public class JobTests
     static bool Active(string name) => Host.Find(name).activeInHierarchy;
     static bool Playing(string name) => Get<AudioSource>(name).isPlaying;
 
-    // What the game reports as errors while the lines run.
-    static string Errors(params string[] lines)
+    // What the game reports as errors while the steps run.
+    static string Errors(System.Action steps)
     {
         var errors = new StringWriter();
         System.Console.SetError(errors);
-        Run(lines);
+        steps();
         System.Console.SetError(new StreamWriter(System.Console.OpenStandardError()) { AutoFlush = true });
         return errors.ToString();
     }
@@ -125,7 +125,7 @@ public class JobTests
         Assert.True(Active("Post0") && Active("Post1") && !Active("Post2"));
         Assert.Equal("$ 2.50  Thousand", TextOf("PostCostText"));
         GameHandler.instance.SetBalance(2600);
-        Assert.Equal("", Errors("call MainController GetNewPost", "call MainController GetNewPost"));
+        Assert.Equal("", Errors(() => Run("call MainController GetNewPost", "call MainController GetNewPost")));
         Assert.True(Active("Post2"));
         Assert.Equal(3, PlayerPrefs.GetInt("PostedCount"));
         Assert.Equal(100, GameHandler.instance.CurrentBalance);
@@ -246,8 +246,7 @@ public class JobTests
     [Fact]
     public void FirstStartShowsTheDefaultCountsWithoutAnError()
     {
-        PlayerPrefs.SetInt("PostedCount", 1);
-        Assert.Equal("", Errors("wait 0.02"));
+        Assert.Equal("", Errors(() => Published(1)));
         Assert.Equal("150", TextOf("Post0Fans"));
         Assert.Equal("40", TextOf("Post0Followers"));
         Assert.Equal("1.2K", TextOf("TotalFans"));
